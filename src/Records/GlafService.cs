@@ -1,4 +1,3 @@
-using Volo.Abp.Domain.Services;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.Json;
 using Volo.Abp.Text.Formatting;

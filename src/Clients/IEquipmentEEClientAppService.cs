@@ -1,0 +1,10 @@
+using Volo.Abp.Application.Services;
+using Zalvotia.Ics.EquipmentEE.Clients.Dtos;
+
+namespace Zalvotia.Ics.EquipmentEE.Clients;
+
+public interface IEquipmentEEClientAppService : ICrudAppService<EquipmentEEClientDto, Guid, EquipmentEEClientGetListInput,
+    CreateUpdateEquipmentEEClientDto, CreateUpdateEquipmentEEClientDto>;
+
+public interface IEquipmentEEClientGroupAppService : ICrudAppService<EquipmentEEClientGroupDto, Guid, EquipmentEEClientGroupGetListInput,
+    CreateUpdateEquipmentEEClientGroupDto, CreateUpdateEquipmentEEClientGroupDto>;

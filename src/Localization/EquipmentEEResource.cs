@@ -1,0 +1,3 @@
+namespace Zalvotia.Ics.EquipmentEE.Localization;
+
+public class EquipmentEEResource;

@@ -1,0 +1,29 @@
+// Stand-in for ABP's DDD application module: without Autofac's property injection, this registrar builds
+// each application service and hands it the lazy service provider that ObjectMapper and the rest come from.
+using Microsoft.Extensions.DependencyInjection;
+using Volo.Abp.Application.Services;
+using Volo.Abp.DependencyInjection;
+using Volo.Abp.Modularity;
+
+namespace Volo.Abp.Application;
+
+public class AbpDddApplicationModule : AbpModule
+{
+    public override void PreConfigureServices(ServiceConfigurationContext context) =>
+        context.Services.AddConventionalRegistrar(new ApplicationServiceRegistrar());
+}
+
+public class ApplicationServiceRegistrar : ConventionalRegistrarBase
+{
+    public override void AddType(IServiceCollection services, Type type)
+    {
+        if (type.IsAbstract || !typeof(ApplicationService).IsAssignableFrom(type)) return;
+        foreach (var serviceType in GetExposedServiceTypes(type))
+            services.AddTransient(serviceType, provider =>
+            {
+                var service = (ApplicationService)ActivatorUtilities.CreateInstance(provider, type);
+                service.LazyServiceProvider = provider.GetRequiredService<IAbpLazyServiceProvider>();
+                return service;
+            });
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for ABP's JSON serializer (Volo.Abp.Json is not served here), over System.Text.Json with web defaults.
+using System.Text.Json;
+using Volo.Abp.DependencyInjection;
+
+namespace Volo.Abp.Json;
+
+public interface IJsonSerializer
+{
+    T Deserialize<T>(string jsonString);
+}
+
+public class AbpSystemTextJsonSerializer : IJsonSerializer, ITransientDependency
+{
+    public T Deserialize<T>(string jsonString) => JsonSerializer.Deserialize<T>(jsonString, JsonSerializerOptions.Web)!;
+}
