@@ -1,5 +1,4 @@
-// Stand-in for ABP's DDD application module: without Autofac's property injection, this registrar builds
-// each application service and hands it the lazy service provider that ObjectMapper and the rest come from.
+// ABP stand-in: with no property injection, this registrar hands each app service its service provider.
 using Microsoft.Extensions.DependencyInjection;
 using Volo.Abp.Application.Services;
 using Volo.Abp.DependencyInjection;

@@ -1,8 +1,8 @@
-// Stand-in for ABP's application services (Volo.Abp.Ddd.Application is not served here).
+// ABP stand-in: application services; a policy name that is set is checked, an unset one is not.
 using System.Linq.Dynamic.Core;
+using AutoMapper;
 using Volo.Abp.Application.Dtos;
 using Volo.Abp.Authorization;
-using Volo.Abp.AutoMapper;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.Domain.Entities;
 using Volo.Abp.Domain.Repositories;
@@ -30,7 +30,7 @@ public abstract class ApplicationService : IApplicationService
     public IAbpLazyServiceProvider LazyServiceProvider { get; set; } = null!;
     protected Type? LocalizationResource { get; set; }
     protected Type? ObjectMapperContext { get; set; }
-    protected IObjectMapper ObjectMapper => LazyServiceProvider.LazyGetRequiredService<IObjectMapper>();
+    protected IMapper ObjectMapper => LazyServiceProvider.LazyGetRequiredService<IMapper>();
     protected ICurrentTenant CurrentTenant => LazyServiceProvider.LazyGetRequiredService<ICurrentTenant>();
 
     protected void CheckPolicy(string? policyName)

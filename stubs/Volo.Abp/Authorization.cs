@@ -1,4 +1,4 @@
-// Stand-in for ABP's permission management: "PermissionGrants" in configuration lists each role's permission names.
+// ABP stand-in for permission management: "PermissionGrants" in configuration maps roles to permission names.
 using Microsoft.Extensions.Configuration;
 using Volo.Abp.DependencyInjection;
 
@@ -13,6 +13,6 @@ public class PermissionChecker(IConfiguration configuration) : ITransientDepende
         var user = Thread.CurrentPrincipal;
         if (!configuration.GetSection("PermissionGrants").GetChildren()
                 .Any(role => user?.IsInRole(role.Key) == true && role.GetChildren().Any(x => x.Value == policyName)))
-            throw new AbpAuthorizationException($"Authorization failed: {policyName} is not granted.");
+            throw new AbpAuthorizationException($"{policyName} is not granted.");
     }
 }

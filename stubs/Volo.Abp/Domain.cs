@@ -1,10 +1,8 @@
-// Stand-in for ABP's DDD domain layer and its EF Core repository (Volo.Abp.Ddd.Domain and
-// Volo.Abp.EntityFrameworkCore are not served here). There is no unit of work: each repository call saves at once.
+// ABP stand-in: repositories over EF Core; there is no unit of work, so each call saves at once.
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.Domain.Entities;
-using Volo.Abp.MultiTenancy;
 
 namespace Volo.Abp.Domain.Repositories;
 

@@ -1,4 +1,4 @@
-// Stand-in for ABP's application DTOs (Volo.Abp.Ddd.Application.Contracts is not served here).
+// ABP stand-in: application DTOs.
 namespace Volo.Abp.Application.Dtos;
 
 public class EntityDto<TKey>

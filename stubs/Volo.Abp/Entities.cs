@@ -1,4 +1,4 @@
-// Stand-in for ABP's DDD entities (Volo.Abp.Ddd.Domain is not served here).
+// ABP stand-in: entities; a multi-tenant one takes the current tenant when it is made.
 using Volo.Abp.MultiTenancy;
 
 namespace Volo.Abp.Domain.Entities;
@@ -16,4 +16,4 @@ public abstract class Entity<TKey>
 public abstract class AggregateRoot<TKey> : Entity<TKey>;
 
 public class EntityNotFoundException(Type entityType, object? id)
-    : AbpException($"There is no such an entity. Entity type: {entityType.FullName}, id: {id}");
+    : AbpException($"{entityType.Name} {id} was not found.");

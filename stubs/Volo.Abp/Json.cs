@@ -1,4 +1,4 @@
-// Stand-in for ABP's JSON serializer (Volo.Abp.Json is not served here), over System.Text.Json with web defaults.
+// ABP stand-in: JSON serializer over System.Text.Json with web defaults.
 using System.Text.Json;
 using Volo.Abp.DependencyInjection;
 

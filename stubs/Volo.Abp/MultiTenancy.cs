@@ -1,4 +1,4 @@
-// Stand-in for ABP's multi-tenancy (Volo.Abp.MultiTenancy is not served here): the current tenant lives in an AsyncLocal.
+// ABP stand-in: multi-tenancy; the current tenant lives in an AsyncLocal.
 using Volo.Abp.DependencyInjection;
 
 namespace Volo.Abp.MultiTenancy;

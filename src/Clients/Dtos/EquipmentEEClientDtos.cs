@@ -9,7 +9,6 @@ public class EquipmentEEClientDto : EntityDto<Guid>
     public string Code { get; set; } = null!;
     public EquipmentEEDirection Direction { get; set; }
     public Guid? GroupId { get; set; }
-    public Guid? TenantId { get; set; }
 }
 
 public class CreateUpdateEquipmentEEClientDto
@@ -32,7 +31,6 @@ public class EquipmentEEClientGroupDto : EntityDto<Guid>
 {
     public string Name { get; set; } = null!;
     public string? Remark { get; set; }
-    public Guid? TenantId { get; set; }
 }
 
 public class CreateUpdateEquipmentEEClientGroupDto

@@ -11,7 +11,6 @@ public class EquipmentEEInfoDto : EntityDto<Guid>
     public string? Operation { get; set; }
     public string? QrUrl { get; set; }
     public string? QrJson { get; set; }
-    public Guid? TenantId { get; set; }
 }
 
 public class CreateEquipmentEEInfoDto

@@ -1,5 +1,0 @@
-using Volo.Abp.Modularity;
-
-namespace Zalvotia.Ics.EquipmentEE;
-
-public class EquipmentEEApplicationContractsModule : AbpModule;
