@@ -24,8 +24,8 @@ namespace Zalvotia.Ics.EquipmentEE.Records
         /// <returns></returns>
         public async Task<GlafModel?> GetAsync(string url)
         {
-            HttpClient httpClient = new HttpClient();
-            var res = await httpClient.GetAsync(url);
+            using HttpClient httpClient = new HttpClient();
+            using var res = await httpClient.GetAsync(url);
             var html = await res.Content.ReadAsStringAsync();
 
             HtmlDocument htmlDoc = new HtmlDocument();
@@ -43,17 +43,21 @@ namespace Zalvotia.Ics.EquipmentEE.Records
             {
                 var content = item.InnerText;
 
-                // A match at index 0 is skipped; only scripts where the marker comes after some
-                // text are parsed.
-                if (content.IndexOf("pageParameters") > 0)
+                if (content.IndexOf("pageParameters") >= 0)
                 {
                     // The JSON starts at the first brace after the marker.
                     var jsonModel = content.Substring(content.IndexOf("pageParameters") + "pageParameters".Length);
-                    
+                    if (!jsonModel.Contains("{"))
+                    {
+                        continue;
+                    }
                     jsonModel = jsonModel.Substring(jsonModel.IndexOf("{"));
 
-                    // The object ends where this exact declaration text begins; if the text is
-                    // absent, IndexOf returns -1 and Substring throws.
+                    // The object ends where this exact declaration text begins; a script without it is skipped.
+                    if (!jsonModel.Contains(",pageLevel, pageed,isWeighting,mtValidate;"))
+                    {
+                        continue;
+                    }
                     jsonModel = jsonModel.Substring(0, jsonModel.IndexOf(",pageLevel, pageed,isWeighting,mtValidate;"));
 
                     var model = _jsonSerializer.Deserialize<GlafModel>(jsonModel);

@@ -18,7 +18,7 @@ public class EquipmentEEFixture
         Environment.SetEnvironmentVariable("ConnectionStrings__Default", $"Data Source={Path.GetTempFileName()}");
         Factory = new WebApplicationFactory<Program>();
         _pages.Urls.Add("http://127.0.0.1:0");
-        _pages.MapGet("/", (HttpRequest r) => Results.Content(!r.Query.ContainsKey("id") ? "" :
+        _pages.MapGet("/", (HttpRequest r) => Results.Content(!r.Query.ContainsKey("id") ? $"<script>{r.Query["page"]}</script>" :
             $"<script>var pageParameters = {JsonSerializer.Serialize(r.Query.ToDictionary(q => q.Key, q => $"{q.Value}"))},pageLevel, pageed,isWeighting,mtValidate;</script>"));
         _pages.StartAsync().Wait();
     }

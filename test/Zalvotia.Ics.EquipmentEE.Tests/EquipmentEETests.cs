@@ -92,5 +92,7 @@ public class EquipmentEETests(EquipmentEEFixture f) : IClassFixture<EquipmentEEF
         Assert.Equal("Forbidden", (await f.Send(HttpMethod.Get, "equipment-ee-app-info/client?deviceNo=none")).Status);
         Assert.Equal("设备号【none】未注册", $"{(await f.Scan("none", "id=x"))["error"]!["message"]}");
         Assert.StartsWith("二维码信息获取失败：http://127.0.0.1", $"{(await f.Scan("J4-err", "devicename=x"))["error"]!["message"]}");
+        Assert.StartsWith("二维码信息获取失败", $"{(await f.Scan("J4-err", "page=pageParameters</script><script>pageParameters = {} , pageLevel;"))["error"]!["message"]}");
+        Assert.Equal("Lift", $"{(await f.Scan("J4-err", "page=pageParameters = {\"devicename\":\"Lift\"},pageLevel, pageed,isWeighting,mtValidate;"))["name"]}");
     }
 }
