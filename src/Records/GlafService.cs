@@ -47,18 +47,20 @@ namespace Zalvotia.Ics.EquipmentEE.Records
                 {
                     // The JSON starts at the first brace after the marker.
                     var jsonModel = content.Substring(content.IndexOf("pageParameters") + "pageParameters".Length);
-                    if (!jsonModel.Contains("{"))
+                    var braceIndex = jsonModel.IndexOf("{");
+                    if (braceIndex < 0)
                     {
                         continue;
                     }
-                    jsonModel = jsonModel.Substring(jsonModel.IndexOf("{"));
+                    jsonModel = jsonModel.Substring(braceIndex);
 
                     // The object ends where this exact declaration text begins; a script without it is skipped.
-                    if (!jsonModel.Contains(",pageLevel, pageed,isWeighting,mtValidate;"))
+                    var endIndex = jsonModel.IndexOf(",pageLevel, pageed,isWeighting,mtValidate;");
+                    if (endIndex < 0)
                     {
                         continue;
                     }
-                    jsonModel = jsonModel.Substring(0, jsonModel.IndexOf(",pageLevel, pageed,isWeighting,mtValidate;"));
+                    jsonModel = jsonModel.Substring(0, endIndex);
 
                     var model = _jsonSerializer.Deserialize<GlafModel>(jsonModel);
                     // The extracted JSON text is kept on the model next to the parsed fields.
