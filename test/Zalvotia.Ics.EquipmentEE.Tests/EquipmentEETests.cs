@@ -10,10 +10,10 @@ public class EquipmentEETests(EquipmentEEFixture f) : IClassFixture<EquipmentEEF
     [Fact]
     public async Task Devices_are_created_updated_filtered_and_deleted()
     {
-        var id = await f.Device("J1-A");
-        await f.Device("J1-B", 2);
-        await f.Send(HttpMethod.Put, $"equipment-ee-client/{id}", new { name = "Gate", code = "J1-A", direction = 1 });
-        Assert.Equal("Gate", $"{(await f.Get("equipment-ee-client?Code=J1-&Direction=1"))["items"]!.AsArray().Single()!["name"]}");
+        var id = await f.Device("Bay1");
+        await f.Device("Bay2", 2);
+        await f.Send(HttpMethod.Put, $"equipment-ee-client/{id}", new { name = "Gate", code = "Bay1", direction = 1 });
+        Assert.Equal("Gate", $"{(await f.Get("equipment-ee-client?Code=Bay&Direction=1"))["items"]!.AsArray().Single()!["name"]}");
         await f.Send(HttpMethod.Delete, $"equipment-ee-client/{id}");
         Assert.Equal("NotFound", (await f.Send(HttpMethod.Get, $"equipment-ee-client/{id}")).Status);
     }
@@ -21,10 +21,10 @@ public class EquipmentEETests(EquipmentEEFixture f) : IClassFixture<EquipmentEEF
     [Fact]
     public async Task Groups_filter_on_remark_only_when_given()
     {
-        await f.Post("equipment-ee-client-group", new { name = "J2 north", remark = "n" });
-        await f.Post("equipment-ee-client-group", new { name = "J2 south" });
-        Assert.Equal("1", await Count("equipment-ee-client-group?Name=J2&Remark=n"));
-        Assert.Equal("2", await Count("equipment-ee-client-group?Name=J2&Remark="));
+        await f.Post("equipment-ee-client-group", new { name = "Wing A", remark = "west" });
+        await f.Post("equipment-ee-client-group", new { name = "Wing B" });
+        Assert.Equal("1", await Count("equipment-ee-client-group?Name=Wing&Remark=west"));
+        Assert.Equal("2", await Count("equipment-ee-client-group?Name=Wing&Remark="));
     }
 
     [Fact]
@@ -37,8 +37,8 @@ public class EquipmentEETests(EquipmentEEFixture f) : IClassFixture<EquipmentEEF
     [Fact]
     public async Task Device_is_found_by_number()
     {
-        await f.Device("J3");
-        Assert.Equal("J3", $"{(await f.Get("equipment-ee-app-info/client?deviceNo=J3"))["code"]}");
+        await f.Device("Lab");
+        Assert.Equal("Lab", $"{(await f.Get("equipment-ee-app-info/client?deviceNo=Lab"))["code"]}");
     }
 
     [Fact]
@@ -47,9 +47,9 @@ public class EquipmentEETests(EquipmentEEFixture f) : IClassFixture<EquipmentEEF
         var tenant = Guid.NewGuid();
         using (var scope = f.Factory.Services.CreateScope())
         using (scope.ServiceProvider.GetRequiredService<ICurrentTenant>().Change(tenant))
-            await scope.ServiceProvider.GetRequiredService<IEquipmentEEClientRepository>().InsertAsync(new() { Name = "J4", Code = "J4", Direction = Enums.EquipmentEEDirection.Out });
-        var first = await f.Scan("J4", "id=J4&devicename=Crane");
-        var second = await f.Scan("J4", "id=J4&devicename=Crane");
+            await scope.ServiceProvider.GetRequiredService<IEquipmentEEClientRepository>().InsertAsync(new() { Name = "Hub", Code = "Hub", Direction = Enums.EquipmentEEDirection.Out });
+        var first = await f.Scan("Hub", "id=E1&devicename=Crane");
+        var second = await f.Scan("Hub", "id=E1&devicename=Crane");
         Assert.Equal($"{first["infoId"]} Crane 2 {tenant}", $"{second["infoId"]} {second["name"]} {second["direction"]} {second["tenantId"]}");
         Assert.Equal("2", await Count($"equipment-ee-record?InfoId={first["infoId"]}"));
     }
@@ -57,20 +57,20 @@ public class EquipmentEETests(EquipmentEEFixture f) : IClassFixture<EquipmentEEF
     [Fact]
     public async Task Infos_are_read_and_filtered()
     {
-        await f.Device("J5");
-        await f.Scan("J5", "id=J5-a&device_type=lift");
-        await f.Scan("J5", "id=J5-b&device_type=cart");
-        Assert.Equal("1", await Count("equipment-ee-info?SrcId=J5&Type=lift"));
+        await f.Device("Rig");
+        await f.Scan("Rig", "id=Tool-a&device_type=lift");
+        await f.Scan("Rig", "id=Tool-b&device_type=cart");
+        Assert.Equal("1", await Count("equipment-ee-info?SrcId=Tool&Type=lift"));
     }
 
     [Fact]
     public async Task Records_filter_by_group_direction_and_time()
     {
-        var group = $"{(await f.Post("equipment-ee-client-group", new { name = "J6" }))["id"]}";
-        await f.Device("J6-in", 1, group);
-        await f.Device("J6-out", 2, group);
-        await f.Device("J6-x", 2);
-        foreach (var device in new[] { "J6-in", "J6-out", "J6-x" }) await f.Scan(device, "id=J6");
+        var group = $"{(await f.Post("equipment-ee-client-group", new { name = "Dock" }))["id"]}";
+        await f.Device("Entry", 1, group);
+        await f.Device("Exit", 2, group);
+        await f.Device("Other", 2);
+        foreach (var device in new[] { "Entry", "Exit", "Other" }) await f.Scan(device, "id=Box");
         Assert.Equal("1", await Count($"equipment-ee-record?ClientGroupId={group}&Direction=2"));
         Assert.Equal("0", await Count($"equipment-ee-record?ClientGroupId={group}&RecordTimeEnd={DateTime.Today:s}"));
     }
@@ -78,21 +78,21 @@ public class EquipmentEETests(EquipmentEEFixture f) : IClassFixture<EquipmentEEF
     [Fact]
     public async Task Today_count_skips_a_first_out_and_a_repeated_in()
     {
-        var group = $"{(await f.Post("equipment-ee-client-group", new { name = "J7" }))["id"]}";
-        await f.Device("J7-in", 1, group);
-        await f.Device("J7-out", 2, group);
-        foreach (var device in new[] { "J7-out", "J7-in", "J7-in", "J7-out" }) await f.Scan(device, "id=J7");
+        var group = $"{(await f.Post("equipment-ee-client-group", new { name = "Yard" }))["id"]}";
+        await f.Device("In", 1, group);
+        await f.Device("Out", 2, group);
+        foreach (var device in new[] { "Out", "In", "In", "Out" }) await f.Scan(device, "id=Van");
         Assert.Equal("""{"in":1,"out":1,"current":0}""", (await f.Get($"equipment-ee-record/today-count?groupId={group}")).ToJsonString());
     }
 
     [Fact]
     public async Task Unknown_devices_and_unreadable_pages_give_friendly_errors()
     {
-        await f.Device("J4-err");
+        await f.Device("Gate");
         Assert.Equal("Forbidden", (await f.Send(HttpMethod.Get, "equipment-ee-app-info/client?deviceNo=none")).Status);
         Assert.Equal("设备号【none】未注册", $"{(await f.Scan("none", "id=x"))["error"]!["message"]}");
-        Assert.StartsWith("二维码信息获取失败：http://127.0.0.1", $"{(await f.Scan("J4-err", "devicename=x"))["error"]!["message"]}");
-        Assert.StartsWith("二维码信息获取失败", $"{(await f.Scan("J4-err", "page=pageParameters</script><script>pageParameters = {} , pageLevel;"))["error"]!["message"]}");
-        Assert.Equal("Lift", $"{(await f.Scan("J4-err", "page=pageParameters = {\"devicename\":\"Lift\"},pageLevel, pageed,isWeighting,mtValidate;"))["name"]}");
+        Assert.StartsWith("二维码信息获取失败：http://127.0.0.1", $"{(await f.Scan("Gate", "devicename=x"))["error"]!["message"]}");
+        Assert.StartsWith("二维码信息获取失败", $"{(await f.Scan("Gate", "page=pageParameters</script><script>pageParameters = {} , pageLevel;"))["error"]!["message"]}");
+        Assert.Equal("Lift", $"{(await f.Scan("Gate", "page=pageParameters = {\"devicename\":\"Lift\"},pageLevel, pageed,isWeighting,mtValidate;"))["name"]}");
     }
 }
